@@ -1,0 +1,38 @@
+using System;
+using System.ComponentModel;
+
+namespace Pritebex.ObviZo
+{
+	/// <summary>
+	/// This is a helper class used by ObviZo component.
+	///				It encapuslates wlan error code and a string of 
+	///				Descrpiton if any. It is to be used for 'read only'.
+	/// </summary>
+	[DescriptionAttribute("This is a helper class used by ObviZo component.\n\t\t\t\t It encapuslates wlan error code and a string of \n\t\t\t\t Descrpiton if any. It is to be used for 'read only'.")]
+    public class StringWlanError : IDisposable
+    {
+		/// <summary>
+		///  Value of  WlanErrorCode.
+		/// </summary>
+        public uint dwWlanErrorCode;
+
+		/// <summary>
+		/// Wlan error message, if any.
+		/// </summary>
+		public String errorMsg;
+
+        #region IDisposable Members
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion
+    }
+}
