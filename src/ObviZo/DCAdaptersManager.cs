@@ -36,6 +36,55 @@ namespace Pritebex.ObviZo
             }
         }
 
+        /// <summary>
+        /// Enumerates every wlan interface and asks each one's driver for the vendor extension.
+        /// </summary>
+        private DCAdapter[] FindAllSupportedAdapters()
+        {
+            unsafe
+            {
+                UInt32 version;
+                void* hClient;
+                _WLAN_INTERFACE_INFO_LIST* list = null;
+
+                UInt32 retval = WlanApi.WlanOpenHandle(WlanApi.WLAN_CLIENT_VERSION, null, &version, &hClient);
+                if (retval != 0)
+                {
+                    throw new DCException(new StringWlanError(retval));
+                }
+
+                try
+                {
+                    retval = WlanApi.WlanEnumInterfaces(hClient, null, &list);
+                    if (retval != 0)
+                    {
+                        throw new DCException(new StringWlanError(retval));
+                    }
+
+                    DCAdapter[] adapters = new DCAdapter[list->dwNumberOfItems];
+                    _WLAN_INTERFACE_INFO* info = &list->InterfaceInfo;
+                    for (int i = 0; i < adapters.Length; i++, info++)
+                    {
+                        DCAdapter adapter = new DCAdapter();
+                        adapter.name = new String(info->strInterfaceDescription);
+                        adapter.guid = info->InterfaceGuid;
+                        adapter.supportDC = ObviZoVInterface.QueryIHVMode(hClient, adapter.guid, out adapter.type);
+                        adapter.vInterface = (adapter.type == DCMode.DC_Host);
+                        adapters[i] = adapter;
+                    }
+                    return adapters;
+                }
+                finally
+                {
+                    if (list != null)
+                    {
+                        WlanApi.WlanFreeMemory(list);
+                    }
+                    WlanApi.WlanCloseHandle(hClient, null);
+                }
+            }
+        }
+
         public DCAdaptersManager(IContainer container)
         {
             bool fSuccess = false;

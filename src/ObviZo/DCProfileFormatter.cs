@@ -28,7 +28,7 @@ namespace Pritebex.ObviZo
             switch (authentication)
             {
                 case DCAuthMethod.DC_Auth_Open: return "open";
-                case DCAuthMethod.DC_Auth_Shared: return "shared";
+                case DCAuthMethod.DC_Auth_Share: return "shared";
                 case DCAuthMethod.DC_Auth_WPAPSK: return "WPAPSK";
                 case DCAuthMethod.DC_Auth_WPA2PSK: return "WPA2PSK";
                 case DCAuthMethod.DC_Auth_WPA: return "WPA";

@@ -101,6 +101,7 @@ namespace Pritebex.ObviZo
         {
             m_hWlanClient = default(void*);
             m_numOfAdapters = 0;
+            m_adapters = new ObviZoVInterface[5];
             m_mut = new System.Threading.Mutex();
             return;
         }

@@ -65,7 +65,8 @@ namespace Pritebex.ObviZo
 		DC_Encrypt_WEP40 = 2,
 		DC_Encrypt_WEP104 = 3,
 		DC_Encrypt_AES = 4,
-		DC_Encrypt_Tkip = 5
+		DC_Encrypt_Tkip = 5,
+		DC_Encrypt_WEP = 6
 	}
 
 	public delegate void DCEventHandler(object sender, DCEventArgs e);
@@ -289,5 +290,73 @@ namespace RaltaRel
 		Item1 = 0,
 		[System.Xml.Serialization.XmlEnum("100")]
 		Item100 = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityOneXStartPeriod
+	{
+		[System.Xml.Serialization.XmlEnum("1")]
+		Item1 = 0,
+		[System.Xml.Serialization.XmlEnum("3600")]
+		Item3600 = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityOneXSupplicantMode
+	{
+		inhibitTransmission = 0,
+		includeLearning = 1,
+		compliant = 2
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityOneXSingleSignOnType
+	{
+		preLogon = 0,
+		postLogon = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityOneXSingleSignOnMaxDelay
+	{
+		[System.Xml.Serialization.XmlEnum("0")]
+		Item0 = 0,
+		[System.Xml.Serialization.XmlEnum("120")]
+		Item120 = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityPMKCacheMode
+	{
+		disabled = 0,
+		enabled = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecurityPreAuthMode
+	{
+		disabled = 0,
+		enabled = 1
+	}
+
+	[Serializable]
+	[System.Xml.Serialization.XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+	[System.CodeDom.Compiler.GeneratedCode("xsd", "2.0.50727.42")]
+	public enum WLANProfileMSMSecuritySharedKeyKeyType
+	{
+		networkKey = 0,
+		passPhrase = 1
 	}
 }

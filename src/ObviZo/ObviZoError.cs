@@ -21,6 +21,16 @@ namespace Pritebex.ObviZo
 		/// </summary>
 		public String errorMsg;
 
+		/// <summary>
+		/// Keeps a wlan error code and the system's message for it.
+		/// </summary>
+		/// <param name="dwWlanErrorCode">The Win32 error code a wlan call returned.</param>
+		public StringWlanError(uint dwWlanErrorCode)
+		{
+			this.dwWlanErrorCode = dwWlanErrorCode;
+			this.errorMsg = new Win32Exception((int)dwWlanErrorCode).Message;
+		}
+
         #region IDisposable Members
 
         protected virtual void Dispose(bool disposing)

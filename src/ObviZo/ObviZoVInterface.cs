@@ -262,6 +262,52 @@ namespace Pritebex.ObviZo
             return retval;
         }
 
+        // Requests to the vendor (IHV) driver through WlanIhvControl: a request code, then its data.
+        private const UInt32 IHV_QUERY_MODE = 1;    // answers the DCMode the extension runs in
+        private const UInt32 IHV_WPS_PIN = 2;       // starts WPS with the PIN that follows, in ASCII
+
+        internal static unsafe UInt32 IhvControl(void* hClient, Guid guid, UInt32 request, String data, out UInt32 answer)
+        {
+            byte[] inBuffer = new byte[sizeof(UInt32) + data.Length];
+            BitConverter.GetBytes(request).CopyTo(inBuffer, 0);
+            System.Text.Encoding.ASCII.GetBytes(data).CopyTo(inBuffer, sizeof(UInt32));
+
+            UInt32 outBuffer = 0;
+            UInt32 returned;
+            UInt32 retval;
+            fixed (byte* pInBuffer = inBuffer)
+            {
+                retval = WlanApi.WlanIhvControl(hClient, &guid, WlanApi.wlan_ihv_control_type_driver,
+                                                (UInt32)inBuffer.Length, pInBuffer, sizeof(UInt32), &outBuffer, &returned);
+            }
+            answer = outBuffer;
+            return retval;
+        }
+
+        internal static unsafe bool QueryIHVMode(void* hClient, Guid guid, out DCMode mode)
+        {
+            UInt32 answer;
+            bool answered = (IhvControl(hClient, guid, IHV_QUERY_MODE, "", out answer) == 0);
+            mode = answered ? (DCMode)answer : DCMode.DC_Disabled;
+            return answered;
+        }
+
+        /// <summary>
+        /// Asks the adapter's driver whether the vendor extension is there and in which mode it runs.
+        /// </summary>
+        private void CheckIHVExtension()
+        {
+            DCMode mode;
+            unsafe
+            {
+                this._ihvExtension = QueryIHVMode(this.m_pAdapter.m_hWlanClient, this.m_pAdapter.m_intfGuid, out mode);
+            }
+            if (this._ihvExtension)
+            {
+                this._mode = mode;
+            }
+        }
+
         private void ReleaseWlanAdapter()
         {
             // Deregister event handler.
@@ -400,7 +446,7 @@ namespace Pritebex.ObviZo
                         band = DCWirelessBand.DC_DOT11G;
                         break;
                     default :
-                        band = DCWirelessBand.DC_UnknownBand;
+                        band = DCWirelessBand.DC_DOT11_Unknown;
                         break;
                 }
 
@@ -470,6 +516,17 @@ namespace Pritebex.ObviZo
                 }
 
                 this.m_pAdapter.SetPowerSetting(powerSetting);
+            }
+        }
+
+        /// <summary>
+        /// True when the adapter's vendor extension answers: WPS and the soft AP go through it.
+        /// </summary>
+        public bool softAPSupport
+        {
+            get
+            {
+                return this._ihvExtension;
             }
         }
 
@@ -857,6 +914,33 @@ namespace Pritebex.ObviZo
             }
 
             StartWPSPinMode("00000000");
+        }
+
+        /// <summary>
+        /// Starts WPS on the adapter with the given PIN, through the vendor extension.
+        /// </summary>
+        /// <param name="pin">The WPS PIN; "00000000" is push button mode.</param>
+        public void StartWPSPinMode(String pin)
+        {
+            if (!this.softAPSupport)
+            {
+                throw new DCException("Operation mode not supported.");
+            }
+
+            UInt32 answer;
+            UInt32 retval;
+            unsafe
+            {
+                retval = IhvControl(this.m_pAdapter.m_hWlanClient, this.m_pAdapter.m_intfGuid, IHV_WPS_PIN, pin, out answer);
+            }
+
+            if (retval != 0)
+            {
+                StringWlanError err = new StringWlanError(retval);
+                throw new DCException(err);
+            }
+
+            RaiseDCEvent(DCEventType.DC_Event_WPS_Start, String.Empty);
         }
 
         protected void raise_ProcessEvent(object sender, DCEventArgs e)
