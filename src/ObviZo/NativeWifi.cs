@@ -132,7 +132,13 @@ namespace Pritebex.ObviZo
             String description = String.Empty;
             if (data->pData != null && type == DCEventType.DC_Event_Profile_Name_Change)
             {
-                description = new String((char*)data->pData);
+                // The old profile name, then the new one.
+                char* names = (char*)data->pData;
+                while (*names != 0)
+                {
+                    names++;
+                }
+                description = new String(names + 1);
             }
             else if (data->pData != null && data->dwDataSize >= 4 + 512 + sizeof(_DOT11_SSID))
             {
@@ -155,8 +161,9 @@ namespace Pritebex.ObviZo
                 return;
             }
 
+            Guid guid = data->InterfaceGuid;
             m_mut.WaitOne();
-            ObviZoVInterface[] adapters = Array.FindAll(m_adapters, a => a != null && a.dcAdapterGuid == data->InterfaceGuid);
+            ObviZoVInterface[] adapters = Array.FindAll(m_adapters, a => a != null && a.dcAdapterGuid == guid);
             m_mut.ReleaseMutex();
 
             foreach (ObviZoVInterface adapter in adapters)

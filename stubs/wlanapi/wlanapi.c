@@ -165,6 +165,12 @@ static void guid_text(const GUID *g, char *out)
             g->d4[0], g->d4[1], g->d4[2], g->d4[3], g->d4[4], g->d4[5], g->d4[6], g->d4[7]);
 }
 
+static int parse_guid(const char *s, GUID *g)
+{
+    return sscanf(s, "%8x-%4hx-%4hx-%2hhx%2hhx-%2hhx%2hhx%2hhx%2hhx%2hhx%2hhx", &g->d1, &g->d2, &g->d3,
+                  &g->d4[0], &g->d4[1], &g->d4[2], &g->d4[3], &g->d4[4], &g->d4[5], &g->d4[6], &g->d4[7]) == 11;
+}
+
 static int parse_mac(const char *s, uint8_t *mac)
 {
     return sscanf(s, "%2hhx%*c%2hhx%*c%2hhx%*c%2hhx%*c%2hhx%*c%2hhx", mac, mac + 1, mac + 2, mac + 3, mac + 4, mac + 5) == 6;
@@ -186,10 +192,8 @@ static int load_ifaces(iface_t *ifs)
         iface_t *i = &ifs[n];
         line[strcspn(line, "\r\n")] = 0;
         if (sscanf(line, "%39s %15s %n", i->text, mode, &used) < 2) continue;
-        GUID *g = &i->guid;
-        if (sscanf(i->text, "%8x-%4hx-%4hx-%2hhx%2hhx-%2hhx%2hhx%2hhx%2hhx%2hhx%2hhx", &g->d1, &g->d2, &g->d3,
-                   &g->d4[0], &g->d4[1], &g->d4[2], &g->d4[3], &g->d4[4], &g->d4[5], &g->d4[6], &g->d4[7]) != 11) continue;
-        guid_text(g, i->text);
+        if (!parse_guid(i->text, &i->guid)) continue;
+        guid_text(&i->guid, i->text);
         i->mode = strcmp(mode, "host") == 0 ? 1 : strcmp(mode, "client") == 0 ? 2 : 0;
         snprintf(i->desc, sizeof i->desc, "%s", line + used);
         n++;
@@ -925,13 +929,11 @@ static void *watch(void *arg)
                 iface_t i;
                 h->offset += length;
                 if (sscanf(line, "%u %u %39s %n", &source, &code, i.text, &used) < 3) continue;
-                GUID *g = &i.guid;
-                sscanf(i.text, "%8x-%4hx-%4hx-%2hhx%2hhx-%2hhx%2hhx%2hhx%2hhx%2hhx%2hhx", &g->d1, &g->d2, &g->d3,
-                       &g->d4[0], &g->d4[1], &g->d4[2], &g->d4[3], &g->d4[4], &g->d4[5], &g->d4[6], &g->d4[7]);
+                if (!parse_guid(i.text, &i.guid)) continue;
                 uint8_t data[2048];
                 uint32_t size = 0;
                 for (char *p = line + used; size < sizeof data && sscanf(p, "%2hhx", &data[size]) == 1; p += 2) size++;
-                deliver(h, source, code, g, data, size);
+                deliver(h, source, code, &i.guid, data, size);
             }
         }
         free(line);

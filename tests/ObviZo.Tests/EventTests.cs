@@ -61,6 +61,8 @@ namespace ObviZo.Tests
                 Assert.Equal("Cafe", WaitFor(events, DCEventType.DC_Event_Auto_Connection_Complete).description);
                 adapter.Disconnect();
                 Assert.Equal("Cafe", WaitFor(events, DCEventType.DC_Event_DisconnectedFromNetwork).description);
+                adapter.RenameProfile("Cafe", "Corner");
+                Assert.Equal("Corner", WaitFor(events, DCEventType.DC_Event_Profile_Name_Change).description);
 
                 Assert.Empty(otherEvents);
             }
