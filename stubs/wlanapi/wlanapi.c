@@ -341,6 +341,16 @@ static int find_profile(profiles_t *ps, const char *name)
     return -1;
 }
 
+/* Loads the interface's profiles and finds the one named; -1 when it is not there. */
+static int load_and_find(const iface_t *i, profiles_t *ps, const WCHAR *name)
+{
+    char *wanted = utf16_to_utf8(name);
+    load_profiles(i, ps);
+    int k = find_profile(ps, wanted);
+    free(wanted);
+    return k;
+}
+
 /* The text of the first <tag> element after from, with XML's five entities undone; NULL without one. */
 static char *element_text(const char *xml, const char *from, const char *tag)
 {
@@ -689,9 +699,7 @@ uint32_t WlanGetProfile(void *handle, const GUID *guid, const WCHAR *name, void 
     int fd;
     uint32_t result = begin(handle, guid, &i, &fd);
     if (result || !name || !xml || reserved) return end(fd, result ? result : ERROR_INVALID_PARAMETER);
-    char *wanted = utf16_to_utf8(name);
-    load_profiles(&i, &ps);
-    int k = find_profile(&ps, wanted);
+    int k = load_and_find(&i, &ps, name);
     if (k < 0) result = ERROR_NOT_FOUND;
     else {
         *xml = utf8_to_utf16_alloc(ps.p[k].xml);
@@ -699,7 +707,6 @@ uint32_t WlanGetProfile(void *handle, const GUID *guid, const WCHAR *name, void 
         if (access) *access = 0x70023;   /* WLAN_READ_ACCESS | WLAN_EXECUTE_ACCESS | WLAN_WRITE_ACCESS */
     }
     free_profiles(&ps);
-    free(wanted);
     return end(fd, result);
 }
 
@@ -710,9 +717,7 @@ uint32_t WlanDeleteProfile(void *handle, const GUID *guid, const WCHAR *name, vo
     int fd;
     uint32_t result = begin(handle, guid, &i, &fd);
     if (result || !name || reserved) return end(fd, result ? result : ERROR_INVALID_PARAMETER);
-    char *wanted = utf16_to_utf8(name);
-    load_profiles(&i, &ps);
-    int k = find_profile(&ps, wanted);
+    int k = load_and_find(&i, &ps, name);
     if (k < 0) result = ERROR_NOT_FOUND;
     else {
         free(ps.p[k].name);
@@ -723,7 +728,6 @@ uint32_t WlanDeleteProfile(void *handle, const GUID *guid, const WCHAR *name, vo
         notify(SOURCE_ACM, ACM_PROFILE_CHANGE, &i, NULL, 0);
     }
     free_profiles(&ps);
-    free(wanted);
     return end(fd, result);
 }
 
@@ -773,9 +777,7 @@ uint32_t WlanSetProfilePosition(void *handle, const GUID *guid, const WCHAR *nam
     int fd;
     uint32_t result = begin(handle, guid, &i, &fd);
     if (result || !name || reserved) return end(fd, result ? result : ERROR_INVALID_PARAMETER);
-    char *wanted = utf16_to_utf8(name);
-    load_profiles(&i, &ps);
-    int k = find_profile(&ps, wanted);
+    int k = load_and_find(&i, &ps, name);
     if (k < 0) result = ERROR_NOT_FOUND;
     else if (position >= (uint32_t)ps.n) result = ERROR_INVALID_PARAMETER;
     else {
@@ -787,7 +789,6 @@ uint32_t WlanSetProfilePosition(void *handle, const GUID *guid, const WCHAR *nam
         notify(SOURCE_ACM, ACM_PROFILE_CHANGE, &i, NULL, 0);
     }
     free_profiles(&ps);
-    free(wanted);
     return end(fd, result);
 }
 
@@ -853,12 +854,9 @@ uint32_t WlanUIEditProfile(uint32_t version, const WCHAR *name, const GUID *guid
     uint32_t result = begin((void *)1, guid, &i, &fd);   /* this call takes no client handle */
     (void)window; (void)page;
     if (result || version != 1 || !name || !reason || reserved) return end(fd, result ? result : ERROR_INVALID_PARAMETER);
-    char *wanted = utf16_to_utf8(name);
-    load_profiles(&i, &ps);
     *reason = 0;
-    if (find_profile(&ps, wanted) < 0) result = ERROR_NOT_FOUND;
+    if (load_and_find(&i, &ps, name) < 0) result = ERROR_NOT_FOUND;
     free_profiles(&ps);
-    free(wanted);
     return end(fd, result);
 }
 
