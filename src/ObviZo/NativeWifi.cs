@@ -146,8 +146,7 @@ namespace Pritebex.ObviZo
                 description = new String((char*)((byte*)data->pData + 4));
                 if (description.Length == 0)
                 {
-                    _DOT11_SSID* ssid = (_DOT11_SSID*)((byte*)data->pData + 4 + 512);
-                    description = System.Text.Encoding.UTF8.GetString(ssid->ucSSID, (int)ssid->uSSIDLength);
+                    description = WlanAdapter.SsidToString((_DOT11_SSID*)((byte*)data->pData + 4 + 512));
                 }
             }
 

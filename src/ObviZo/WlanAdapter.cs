@@ -529,7 +529,7 @@ partial class WlanAdapter : IDisposable
         return a;
     }
 
-    unsafe static String SsidToString(_DOT11_SSID* ssid)
+    unsafe internal static String SsidToString(_DOT11_SSID* ssid)
     {
         return System.Text.Encoding.UTF8.GetString(ssid->ucSSID, (int)ssid->uSSIDLength);
     }
