@@ -76,6 +76,13 @@ partial class WlanAdapter : IDisposable
                 this.m_intfGuid = info->InterfaceGuid;
                 this.m_intfDesc = desc;
                 this.m_intfName = desc;
+                foreach (System.Net.NetworkInformation.NetworkInterface netIntf in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (String.Equals(netIntf.Id, this.m_intfGuid.ToString("B"), StringComparison.OrdinalIgnoreCase))
+                    {
+                        this.m_intfName = netIntf.Name;
+                    }
+                }
                 this.m_state = info->isState;
                 _WLAN_RADIO_STATE* radios;
                 if (QueryInterface(_WLAN_INTF_OPCODE.wlan_intf_opcode_radio_state, (void**)&radios) == 0)
