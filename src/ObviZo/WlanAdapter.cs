@@ -26,6 +26,10 @@ partial class WlanAdapter : IDisposable
 
     unsafe public UInt32 GetRadioNumber()
     {
+        if (this.m_radios == null)
+        {
+            return 0;
+        }
         return (UInt32)(*(UInt32*)(this.m_radios));
     }
     #endregion

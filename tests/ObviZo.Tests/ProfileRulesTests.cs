@@ -16,6 +16,15 @@ namespace ObviZo.Tests
             return (WLANProfile)new XmlSerializer(typeof(WLANProfile)).Deserialize(new StringReader(xml));
         }
 
+        static WLANProfile WrittenBack(DCProfile profile)
+        {
+            WLANProfile wlan = new WLANProfile();
+            wlan.Profile = profile;
+            StringWriter xml = new StringWriter();
+            new XmlSerializer(typeof(WLANProfile)).Serialize(xml, wlan);
+            return ReadBack(xml.ToString());
+        }
+
         static DCProfile Profile(DCAuthMethod authentication, DCEncryptionMethod encryption)
         {
             DCProfile profile = new DCProfile();
@@ -43,6 +52,7 @@ namespace ObviZo.Tests
             Assert.Equal(DCAuthMethod.DC_Auth_Open, back.authentication);
             Assert.Equal(DCEncryptionMethod.DC_Encrypt_None, back.encryption);
             Assert.Null(wlan.MSM.security.sharedKey);
+            Assert.False(WrittenBack(open).Profile.autoConnect);
         }
 
         [Fact]
@@ -63,6 +73,8 @@ namespace ObviZo.Tests
             Assert.Equal("2", wlan.MSM.security.keyIndex);
             Assert.Equal(DCAuthMethod.DC_Auth_Share, wlan.Profile.authentication);
             Assert.Equal(DCEncryptionMethod.DC_Encrypt_WEP104, wlan.Profile.encryption);
+            wep.encryption = DCEncryptionMethod.DC_Encrypt_WEP;
+            Assert.Equal(DCEncryptionMethod.DC_Encrypt_WEP104, WrittenBack(wep).Profile.encryption);
         }
 
         [Fact]
@@ -83,6 +95,8 @@ namespace ObviZo.Tests
             Assert.Equal(WLANProfileMSMSecuritySharedKeyKeyType.networkKey, second.MSM.security.sharedKey.keyType);
             Assert.Equal(DCAuthMethod.DC_Auth_WPAPSK, second.Profile.authentication);
             Assert.Equal(DCEncryptionMethod.DC_Encrypt_Tkip, second.Profile.encryption);
+            // A profile from the store has its key protected
+            Assert.True(ReadBack(passphrase.Format().Replace("<protected>false", "<protected>true")).MSM.security.sharedKey.ProtectedField);
         }
 
         [Fact]
@@ -97,6 +111,8 @@ namespace ObviZo.Tests
             Assert.Null(wlan.MSM.security.sharedKey);
             Assert.Equal(DCAuthMethod.DC_Auth_WPA2, wlan.Profile.authentication);
             Assert.Equal(DCEapType.DC_PeapMSChap, wlan.Profile.eap);
+            Assert.Equal(DCAuthMethod.DC_Auth_WPA2, WrittenBack(oneX).Profile.authentication);
+            Assert.Equal(DCAuthMethod.DC_Auth_OneX, WrittenBack(Profile(DCAuthMethod.DC_Auth_OneX, DCEncryptionMethod.DC_Encrypt_AES)).Profile.authentication);
         }
 
         [Fact]
@@ -116,6 +132,7 @@ namespace ObviZo.Tests
 
             Assert.Equal(DCAuthMethod.DC_Auth_CCKM, ReadBack(string.Format(cckm, "<cckm>true</cckm>")).Profile.authentication);
             Assert.Equal(DCAuthMethod.DC_Auth_WPA, ReadBack(string.Format(cckm, "<other/>")).Profile.authentication);
+            Assert.Equal(DCAuthMethod.DC_Auth_CCKM, WrittenBack(Profile(DCAuthMethod.DC_Auth_CCKM, DCEncryptionMethod.DC_Encrypt_Tkip)).Profile.authentication);
         }
 
         [Fact]

@@ -114,7 +114,7 @@ namespace RaltaRel
                 this.sSIDConfigField[0].nonBroadcast = value.enableBroadcast;
                 this.sSIDConfigField[0].SSID[0].name = value.ssid;
 
-                this.connectionModeFieldSpecified = (value.autoConnect == true) ? true : false;
+                this.connectionModeFieldSpecified = true;
                 WLANProfileConnectionMode connMode = ((value.autoConnect == true) ? WLANProfileConnectionMode.auto : WLANProfileConnectionMode.manual);
                 this.connectionModeField = connMode;
 
@@ -153,8 +153,27 @@ namespace RaltaRel
                         this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA2PSK;
                         break;
                     }
+                case Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA:
+                    {
+                        this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA;
+                        break;
+                    }
+                case Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2:
+                    {
+                        this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA2;
+                        break;
+                    }
+                case Pritebex.ObviZo.DCAuthMethod.DC_Auth_OneX:
+                    {
+                        this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.open;
+                        break;
+                    }
                 case Pritebex.ObviZo.DCAuthMethod.DC_Auth_CCKM:
                     {
+                        // CCKM runs over WPA; the vendor security carries <cckm>, as GetDCAuthentication reads it
+                        this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA;
+                        iHVField.security = new System.Xml.XmlDocument().CreateElement("vendorSecurity");
+                        iHVField.security.InnerXml = "<cckm>true</cckm>";
                         iHVField.OUIHeader.OUI = new byte[3];
                         iHVField.OUIHeader.type = new byte[1];
                         iHVField.OUIHeader.OUI[0] = 0x00;
@@ -169,6 +188,13 @@ namespace RaltaRel
                         break;
                     }
             }
+
+            // WPA, WPA2 and 802.1X use EAP settings, as DCProfile.Format writes them
+            bool isOneXType = (dcProfile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA) ||
+                              (dcProfile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2) ||
+                              (dcProfile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_OneX);
+            this.mSMField.security.authEncryption.useOneX = isOneXType;
+            this.mSMField.security.authEncryption.useOneXSpecified = isOneXType;
         }
         /// <summary>
         /// This method returns the authentication for the profile depending on the profile object.
@@ -239,6 +265,7 @@ namespace RaltaRel
             WLANProfileMSMSecurityAuthEncryptionEncryption profileEnc = WLANProfileMSMSecurityAuthEncryptionEncryption.none;
             switch (dcProfile.encryption)
             {
+                case Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP:
                 case Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP40:
                 case Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP104:
                     {
@@ -621,6 +648,7 @@ namespace RaltaRel
             }
         }
 
+        [System.Xml.Serialization.XmlElementAttribute("protected")]
         public bool ProtectedField
         {
             get
