@@ -163,11 +163,6 @@ namespace RaltaRel
                         this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA2;
                         break;
                     }
-                case Pritebex.ObviZo.DCAuthMethod.DC_Auth_OneX:
-                    {
-                        this.mSMField.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.open;
-                        break;
-                    }
                 case Pritebex.ObviZo.DCAuthMethod.DC_Auth_CCKM:
                     {
                         // CCKM runs over WPA; the vendor security carries <cckm>, as GetDCAuthentication reads it
