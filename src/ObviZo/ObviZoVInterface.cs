@@ -410,12 +410,12 @@ namespace Pritebex.ObviZo
             {
                 string bssid;
 
-                byte[] BBSID = this.m_pAdapter.GetCurrentBssid();
+                byte[] bssidBytes = this.m_pAdapter.GetCurrentBssid();
 
-                bssid = String.Format("{0:x2}", BBSID[0]);
+                bssid = String.Format("{0:x2}", bssidBytes[0]);
                 for (int i = 1; i < 6; i++)
                 {
-                    bssid = bssid + String.Format("-{0:x2}", BBSID[i]);
+                    bssid = bssid + String.Format("-{0:x2}", bssidBytes[i]);
                 }
                 return bssid;
             }
@@ -477,8 +477,8 @@ namespace Pritebex.ObviZo
             {
                 DCPowerSetting powerSetting = DCPowerSetting.DC_Power_Saving_Unknown;
                 
-                _WLAN_POWER_SETTING dcPowerSetting = this.m_pAdapter.GetPowerSetting();
-                switch (dcPowerSetting)
+                _WLAN_POWER_SETTING wlanPowerSetting = this.m_pAdapter.GetPowerSetting();
+                switch (wlanPowerSetting)
                 {
                     case _WLAN_POWER_SETTING.wlan_power_setting_no_saving:
                         powerSetting = DCPowerSetting.DC_Power_Saving_None;
@@ -640,14 +640,14 @@ namespace Pritebex.ObviZo
             {
                 uint errorCode;
 
-                WlanAdapter Ihv = this.m_pAdapter;
+                WlanAdapter adapter = this.m_pAdapter;
 
-                if (Ihv == null)
+                if (adapter == null)
                 {
                     throw new DCException("Cannot open adapter interface");
                 }
 
-                errorCode = Ihv.EditProfileUI(profileName, (HWND__*)ptrOfHWND.ToPointer());
+                errorCode = adapter.EditProfileUI(profileName, (HWND__*)ptrOfHWND.ToPointer());
 
                 if (0 != errorCode)
                 {

@@ -367,38 +367,38 @@ namespace RaltaRel
         /// <param name="dcprofile">The DCProfile object, the Wlan profile is structured around</param>           
         private void SetEapType(Pritebex.ObviZo.DCProfile dcprofile)
         {
-            int eapTypeStatus = 0;
-            int AuthoridStatus = 0;
+            int eapType = 0;
+            int authorId = 0;
             switch (dcprofile.eap)
             {
                 case Pritebex.ObviZo.DCEapType.DC_PeapMSChap:
-                    eapTypeStatus = 0x19;
+                    eapType = 0x19;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_TLS:
-                    eapTypeStatus = 0x0d;
+                    eapType = 0x0d;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_CiscoLeap:
-                    eapTypeStatus = 0x11; //17
-                    AuthoridStatus = 0x0009;
+                    eapType = 0x11; //17
+                    authorId = 0x0009;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_CiscoFast:
-                    eapTypeStatus = 0x2B; //43
-                    AuthoridStatus = 0x0009;
+                    eapType = 0x2B; //43
+                    authorId = 0x0009;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_CiscoPeapGTC:
-                    eapTypeStatus = 0x19;
-                    AuthoridStatus = 0x0009;
+                    eapType = 0x19;
+                    authorId = 0x0009;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_EapSim:
-                    eapTypeStatus = 0x12;
+                    eapType = 0x12;
                     break;
                 case Pritebex.ObviZo.DCEapType.DC_TTLS:
-                    eapTypeStatus = 0x15;
+                    eapType = 0x15;
                     break;
             }
 
-            this.mSMField.security.OneX.EAPConfig.EapHostConfig.EapMethod.Type = (byte)eapTypeStatus;
-            this.mSMField.security.OneX.EAPConfig.EapHostConfig.EapMethod.AuthorId = (uint)AuthoridStatus;
+            this.mSMField.security.OneX.EAPConfig.EapHostConfig.EapMethod.Type = (byte)eapType;
+            this.mSMField.security.OneX.EAPConfig.EapHostConfig.EapMethod.AuthorId = (uint)authorId;
         }
 
         /// <summary>

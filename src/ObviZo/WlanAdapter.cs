@@ -184,25 +184,25 @@ partial class WlanAdapter : IDisposable
     unsafe public UInt32 GetCurrentChannel()
     {
         UInt32* channel;
-        UInt32 a = 0;
+        UInt32 value = 0;
         if (QueryInterface(_WLAN_INTF_OPCODE.wlan_intf_opcode_channel_number, (void**)&channel) == 0)
         {
-            a = *channel;
+            value = *channel;
             WlanApi.WlanFreeMemory(channel);
         }
-        return a;
+        return value;
     }
 
     unsafe public _WLAN_POWER_SETTING GetPowerSetting()
     {
         _WLAN_POWER_SETTING* setting;
-        _WLAN_POWER_SETTING a = _WLAN_POWER_SETTING.wlan_power_setting_invalid;
+        _WLAN_POWER_SETTING value = _WLAN_POWER_SETTING.wlan_power_setting_invalid;
         if (QueryInterface(_WLAN_INTF_OPCODE.wlan_intf_opcode_ihv_start, (void**)&setting) == 0)
         {
-            a = *setting;
+            value = *setting;
             WlanApi.WlanFreeMemory(setting);
         }
-        return a;
+        return value;
     }
 
     unsafe public UInt32 SetPowerSetting(_WLAN_POWER_SETTING setting)
@@ -354,9 +354,9 @@ partial class WlanAdapter : IDisposable
             throw new DC.DCException(new DC.StringWlanError(retval));
         }
 
-        String a = new String(xml);
+        String profileXml = new String(xml);
         WlanApi.WlanFreeMemory(xml);
-        return a;
+        return profileXml;
     }
 
     unsafe public UInt32 DeleteProfile(String profileName)
@@ -462,18 +462,18 @@ partial class WlanAdapter : IDisposable
 
     UInt32 ConvertGHztoCh(UInt32 freq, DC.DCWirelessBand band)
     {
-        UInt32 a;
+        UInt32 channel;
 
         if (freq == 0)
         {
-            a = 0;
+            channel = 0;
         }
         else
         {
             if (band == DC.DCWirelessBand.DC_DOT11A || band == DC.DCWirelessBand.DC_DOT11N && freq > 5000)
             {
                 #region freq_in_5GHz
-                a = (freq - 5000) / 5;
+                channel = (freq - 5000) / 5;
                 #endregion
             }
             else
@@ -483,28 +483,28 @@ partial class WlanAdapter : IDisposable
                     case DC.DCWirelessBand.DC_DOT11B:
                     case DC.DCWirelessBand.DC_DOT11G:
                         #region freq_in_2.4GHz
-                        a = WlanConvert2GHztoCh(freq);
+                        channel = WlanConvert2GHztoCh(freq);
                         #endregion
                         break;
                     case DC.DCWirelessBand.DC_DOT11N:
                         if (freq < 5000)
                         {
-                            a = WlanConvert2GHztoCh(freq);
+                            channel = WlanConvert2GHztoCh(freq);
                         }
                         else
                         {
-                            a = 0;
+                            channel = 0;
                         }
                         break;
                     default:
                         #region freq_in_other_bands
                         if (freq - 4901 <= 98)
                         {
-                            a = (freq - 4000) / 5;
+                            channel = (freq - 4000) / 5;
                         }
                         else
                         {
-                            a = 0;
+                            channel = 0;
                         }
                         #endregion
                         break;
@@ -512,32 +512,32 @@ partial class WlanAdapter : IDisposable
             }
         }
 
-        return a;
+        return channel;
     }
 
 
     UInt32 WlanConvert2GHztoCh(UInt32 freq)
     {
-        UInt32 a;
+        UInt32 channel;
 
         if (freq == 2484)
         {
-            a = 14;
+            channel = 14;
         }
         else if (freq < 2484)
         {
-            a = (freq - 2407) / 5;
+            channel = (freq - 2407) / 5;
         }
         else if (freq - 4900 <= 80)
         {
-            a = 0x100 - (5000 - freq) / 5;
+            channel = 0x100 - (5000 - freq) / 5;
         }
         else
         {
-            a = (freq - 2512) / 20 + 15;
+            channel = (freq - 2512) / 20 + 15;
         }
 
-        return a;
+        return channel;
     }
 
     unsafe internal static String SsidToString(_DOT11_SSID* ssid)
@@ -584,47 +584,47 @@ partial class WlanAdapter : IDisposable
     }
     #endregion
 
-    public static DC.DCWirelessBand FromFrequencyToBand(UInt32 f, Double[] rates)
+    public static DC.DCWirelessBand FromFrequencyToBand(UInt32 frequency, Double[] rates)
     {
-        DC.DCWirelessBand a;
+        DC.DCWirelessBand band;
 
-        double y = 0.0;
+        double maxRate = 0.0;
         for (int i = 0; i < rates.Length; ++i)
         {
-            double x = rates[i];
-            if (y < x)
+            double rate = rates[i];
+            if (maxRate < rate)
             {
-                y = x;
+                maxRate = rate;
             }
         }
 
-        if (f / 1000 > 5000)	//5GHz
+        if (frequency / 1000 > 5000)	//5GHz
         {
-            if (y > 54)
+            if (maxRate > 54)
             {
-                a = DC.DCWirelessBand.DC_DOT11N;
+                band = DC.DCWirelessBand.DC_DOT11N;
             }
             else
             {
-                a = DC.DCWirelessBand.DC_DOT11A;
+                band = DC.DCWirelessBand.DC_DOT11A;
             }
         }
         else
         {
-            if (y > 54)
+            if (maxRate > 54)
             {
-                a = DC.DCWirelessBand.DC_DOT11N;
+                band = DC.DCWirelessBand.DC_DOT11N;
             }
-            else if (y > 11)
+            else if (maxRate > 11)
             {
-                a = DC.DCWirelessBand.DC_DOT11G;
+                band = DC.DCWirelessBand.DC_DOT11G;
             }
             else
             {
-                a = DC.DCWirelessBand.DC_DOT11B;
+                band = DC.DCWirelessBand.DC_DOT11B;
             }
         }
-        return a;
+        return band;
     }
 
     #region Helper_function
