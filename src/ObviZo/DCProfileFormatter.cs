@@ -75,8 +75,6 @@ namespace Pritebex.ObviZo
                 case DCEncryptionMethod.DC_Encrypt_WEP104:
                     if (keyEncryptions == null || keyEncryptions.Length <= keyIndex)
                         break;
-                    string keyTypeString = "networkKey";
-                    bool keyIndexSpecified = true;
                     DCEncryptionKey encryptionKey = keyEncryptions[keyIndex];
                     byte[] key = encryptionKey.key;
                     int len = encryptionKey.len;
@@ -88,7 +86,7 @@ namespace Pritebex.ObviZo
                             hex += string.Format("{0:x2}", key[i]);
                     }
 
-                    return FormatSharedKey(keyTypeString, "false", hex, (keyIndexSpecified) ? string.Format("<keyIndex>{0}</keyIndex>", keyIndex) : string.Empty);
+                    return FormatSharedKey("networkKey", "false", hex, string.Format("<keyIndex>{0}</keyIndex>", keyIndex));
 
                 case DCEncryptionMethod.DC_Encrypt_AES:
                 case DCEncryptionMethod.DC_Encrypt_Tkip:

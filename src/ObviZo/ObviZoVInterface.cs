@@ -200,10 +200,7 @@ namespace Pritebex.ObviZo
             UInt32 retval = tmpadapter.GetWlanErrorCode();
             if ((retval != 0) || (tmpadapter.m_state == _WLAN_INTERFACE_STATE.wlan_interface_state_not_ready))
             {
-                if (tmpadapter != null)
-                {
-                    tmpadapter.Dispose();
-                }
+                tmpadapter.Dispose();
                 
                 this.m_pAdapter = null;
             }
@@ -222,10 +219,7 @@ namespace Pritebex.ObviZo
             UInt32 retval = tmpadapter.GetWlanErrorCode();
             if ((retval != 0) || (tmpadapter.m_state == _WLAN_INTERFACE_STATE.wlan_interface_state_not_ready))
             {
-                if (tmpadapter != null)
-                {
-                    tmpadapter.Dispose();
-                }
+                tmpadapter.Dispose();
 
                 this.m_pAdapter = null;
             }
@@ -246,10 +240,7 @@ namespace Pritebex.ObviZo
 
             if ((retval != 0) || (tmpadapter.m_state == _WLAN_INTERFACE_STATE.wlan_interface_state_not_ready))
             {
-                if (tmpadapter != null)
-                {
-                    tmpadapter.Dispose();
-                }
+                tmpadapter.Dispose();
 
                 this.m_pAdapter = null;
             }
@@ -315,10 +306,7 @@ namespace Pritebex.ObviZo
             {
                 NativeWifi.DeregisterAdapterEvents(this);
 
-                if (m_pAdapter != null)
-                {
-                    ((IDisposable)m_pAdapter).Dispose();
-                }
+                m_pAdapter.Dispose();
 
                 m_pAdapter = null;
             }
@@ -396,8 +384,7 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                string ssid = this.m_pAdapter.GetCurrentSsid();
-                return ssid;
+                return this.m_pAdapter.GetCurrentSsid();
             }
         }
 
@@ -462,8 +449,7 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                UInt32 channel = this.m_pAdapter.GetCurrentChannel();
-                return channel;
+                return this.m_pAdapter.GetCurrentChannel();
             }
         }
 
@@ -535,7 +521,7 @@ namespace Pritebex.ObviZo
         public void SetSoftwareRadioState(UInt32 n, DCRadioState s)
         {
             UInt32 retval;
-            bool onOff = (s == DCRadioState.DC_Radio_On) ? true : false;
+            bool onOff = (s == DCRadioState.DC_Radio_On);
 
             retval = m_pAdapter.EnableSoftRadio(n, onOff);
             if (retval != 0)

@@ -115,8 +115,7 @@ namespace RaltaRel
                 this.sSIDConfigField[0].SSID[0].name = value.ssid;
 
                 this.connectionModeFieldSpecified = true;
-                WLANProfileConnectionMode connMode = ((value.autoConnect == true) ? WLANProfileConnectionMode.auto : WLANProfileConnectionMode.manual);
-                this.connectionModeField = connMode;
+                this.connectionModeField = (value.autoConnect ? WLANProfileConnectionMode.auto : WLANProfileConnectionMode.manual);
 
                 // Set proper values for Authentication and Dot1x as parsing takes place based on Authentication Type.
                 SetAuthentication(value);

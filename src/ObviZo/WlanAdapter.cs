@@ -30,7 +30,7 @@ partial class WlanAdapter : IDisposable
         {
             return 0;
         }
-        return (UInt32)(*(UInt32*)(this.m_radios));
+        return this.m_radios->dwNumberOfPhys;
     }
     #endregion
 
