@@ -2,7 +2,7 @@ using System;
 
 namespace Pritebex.ObviZo {
     /// <summary>
-    /// Contains the properties about the seesage profile
+    /// Contains the properties about the host profile
 	/// DC prefix is for ObviZo related
     /// </summary>
     public class DCHostProfile : DCProfile 

@@ -642,9 +642,7 @@ partial class WlanAdapter : IDisposable
         {
             unsafe
             {
-                #region CleanUpHandle
                 CleanUpHandle();
-                #endregion
             }
         }
     }
